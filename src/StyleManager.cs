@@ -17,7 +17,7 @@ public class StyleManager : MonoBehaviour
     public static Color NumColor;
     public static Color ZoneColor;
 
-    //被上色的部分 由场景传入
+    // The parts that get painted, handed in by the scene.
     public SudokuGrid sudokuGrid;
     public Image panel;
     public Image[] menuPanels;
