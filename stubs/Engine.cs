@@ -15,10 +15,9 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        public static GameObject Instantiate(GameObject original, Transform parent)
         {
-            GameObject copy = Engine.Clone(original as GameObject ?? (original as Component).gameObject, parent);
-            return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
+            return Engine.Clone(original, parent);
         }
 
         /// <summary>Takes effect at the end of the frame, as in Unity.</summary>
