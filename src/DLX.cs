@@ -147,7 +147,7 @@ public class DLX
         {
 
             // 获取解
-            ans.Add(nodesToMatrix(sparseMatrix, nodes));
+            ans.Add(nodesToMatrix(sparseMatrix, nodes.GetRange(0, k)));
             return;
         }
 
@@ -158,8 +158,8 @@ public class DLX
         // 寻找合适的行
         for (Node row = col.down; row != col; row = row.down)
         {
-            // nodes[k] holds the row chosen at depth k; a deeper attempt leaves stale entries that
-            // are replaced here.
+            // nodes[k] holds the row chosen at depth k; a deeper attempt leaves stale entries past
+            // the current depth, so a solution takes only the first k.
             if (nodes.Count>k)
             {
                 nodes.RemoveAt(k);

@@ -103,8 +103,8 @@ public class SudokuCore
         {
             retArr.Add(coverMatrixToSudoku(tmp));
         }
-        // Throws if the puzzle has no solution, since retArr is then empty.
-        ans = retArr[0];
+        // An unsolvable puzzle gives an empty list and no answer.
+        ans = retArr.Count > 0 ? retArr[0] : null;
         return retArr;
     }
 

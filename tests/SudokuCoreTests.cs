@@ -40,4 +40,13 @@ public class SudokuCoreTests
         }
         Assert.Equal(2, new SudokuCore().solve(puzzle).Count);
     }
+
+    [Fact]
+    public void DlxSolutionHoldsOnlyItsOwnRowsAfterADeeperBranchFailed()
+    {
+        // Column A's first row leads two levels deep to a dead end; its second row alone covers all.
+        DLX dlx = new DLX(new Matrix(new[] { new[] { 1, 0, 0, 0 }, new[] { 1, 1, 1, 1 }, new[] { 0, 1, 1, 0 }, new[] { 0, 0, 1, 1 }, new[] { 0, 1, 0, 1 } }));
+        dlx.solve();
+        Assert.Equal(new[] { new[] { 1, 1, 1, 1 } }, Assert.Single(dlx.getAns()).toArray());
+    }
 }
