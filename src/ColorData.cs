@@ -1,10 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// One colour theme; isJungle presumably drives AudioManager.IsJungle, and wallpaper is used only
+/// One colour theme; isJungle drives AudioManager.IsJungle, and wallpaper is used only
 /// when hasWallpaper is set.
 /// </summary>
-[System.SerializableAttribute]
+[System.Serializable]
 public class ColorData
 {
     public string styleName;
