@@ -155,20 +155,17 @@ public class ColorMenu : MonoBehaviour
     /// </summary>
     void HValueChange(float value)
     {
-        int i = (int)value;
-        HValue = (float)i / 100;
+        HValue = (int)value / 100f;
         SendColor();
     }
     void SValueChange(float value)
     {
-        int i = (int)value;
-        SValue = (float)i / 100;
+        SValue = (int)value / 100f;
         SendColor();
     }
     void VValueChange(float value)
     {
-        int i = (int)value;
-        VValue = (float)i / 100;
+        VValue = (int)value / 100f;
         SendColor();
     }
 
