@@ -293,7 +293,7 @@ public class SudokuCore
     private bool testOnlyAns(Matrix puzzle)
     {
         // Asks for at most 2 solutions; two are enough to reject the puzzle.
-        DLX dlx = new DLX(new SudokuCore().createSparseMatrix(puzzle));
+        DLX dlx = new DLX(createSparseMatrix(puzzle));
         dlx.solve(2);
         if (dlx.getAns().Count > 1)
         {
